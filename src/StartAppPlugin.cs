@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaviour with an empty Start.
+/// </summary>
+public class StartAppPlugin : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	    
+	}
+}
