@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using System.Linq;
+using Player;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test plays the game through the player host, on a temporary saved-data file.</summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly Host host = new Host();
+    protected readonly string prefsFile = Path.GetTempFileName();
+
+    protected GameTest() { File.Delete(prefsFile); }
+
+    public void Dispose() { File.Delete(prefsFile); }
+
+    protected void Start(string scene, int width = 1280, int height = 720) { host.Start(scene, prefsFile, width, height); }
+
+    /// <summary>Saves and starts the scene again, as a new launch would.</summary>
+    protected void Relaunch(string scene)
+    {
+        PlayerPrefs.Save();
+        Start(scene);
+    }
+
+    protected string Text(string name) { return host.Text(name); }
+    protected GameObject Obj(string name) { return Host.FindAny(name); }
+    protected bool Printed(string text) { return host.Lines.Any(l => l.Contains(text)); }
+
+    /// <summary>The main menu past its start message (1000 cash given).</summary>
+    protected void StartMenu()
+    {
+        Start("MainMenu");
+        host.Tap("btnOkStartMessage");
+        host.Wait(1.2f);
+    }
+
+    protected void NoErrors() { Assert.DoesNotContain(host.Lines, l => l.StartsWith("Error")); }
+}
