@@ -31,6 +31,7 @@ namespace Player
         {
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             Engine.Reset();
+            StaticState.Restore();
             Engine.Output = Print;
             Engine.SceneBuilder = name => Scenes.Build(name);
             UnityEngine.Random.InitState(seed);

@@ -9,7 +9,7 @@ namespace Player
 {
     public static class Scenes
     {
-        public static readonly string[] Names = { "CompanySplash", "Video", "Splash", "MainMenu", "TruckSelection", "Story" };
+        public static readonly string[] Names = { "CompanySplash", "Video", "Splash", "MainMenu", "TruckSelection", "Story", "GamePlay" };
 
         /// <summary>Builds the named scene (names compare without case); false when there is none.</summary>
         public static bool Build(string name)
@@ -22,6 +22,7 @@ namespace Player
                 case "mainmenu": MainMenu(); return true;
                 case "truckselection": TruckSelectionScene(); return true;
                 case "story": Story(); return true;
+                case "gameplay": GamePlayScene.Build(); return true;
             }
             return false;
         }
