@@ -278,12 +278,12 @@ public class CommonFunctions : MonoBehaviour
     }
 
     /// <summary>
-    /// Replaces each cached lock flag with the saved preference. The loop stops at index 10, so
-    /// index 11 keeps its built-in value; a key that was never saved reads back as an empty string.
+    /// Replaces each cached lock flag of the 12 trucks with the saved preference; a key that was
+    /// never saved reads back as an empty string.
     /// </summary>
     public static void getPlayerData()
     {
-        for (int i = 0; i < (totalPlayerTrucks - 1); i++)
+        for (int i = 0; i < totalPlayerTrucks; i++)
         {
             // Remove and then Add, because Add throws if the key already exists.
             gameDictionary.Remove("playertruck_" + i.ToString() + "locked");
@@ -322,11 +322,11 @@ public class CommonFunctions : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses the same bound as getPlayerData, so index 11 is not saved here.
+    /// Saves the lock flag of each of the 12 trucks.
     /// </summary>
     public static void savePlayerData()
     {
-        for (int i = 0; i < (totalPlayerTrucks - 1); i++)
+        for (int i = 0; i < totalPlayerTrucks; i++)
         {
             PlayerPrefs.SetString("playertruck_" + i.ToString() + "locked", gameDictionary["playertruck_" + i.ToString() + "locked"]);
         }

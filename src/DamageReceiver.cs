@@ -23,6 +23,7 @@ public class DamageReceiver : MonoBehaviour
 		
 		if (hitPoints <= 0)
 		{
+			PlayerPrefs.SetInt("enemiesdestroyed", PlayerPrefs.GetInt("enemiesdestroyed") + 1);
 			// The emitter starts at death and keeps running through detonationDelay.
 			ParticleEmitter emitter = GetComponentInChildren<ParticleEmitter>();
 			

@@ -223,8 +223,8 @@ public class GameplayUI : MonoBehaviour
 
 		cntLife = CommonFunctions.getGameDictionaryData ("playertruck_" + (int)TruckSelection.selectedTruck + "resistance");
 		lifebarVal = System.Convert.ToInt32 (cntLife);
-		// This is the width of the life bar taken off per hit. For example, a scale of 1.0 and a
-		// resistance of 10 give 0.1 per hit, so the bar is empty after ten hits.
+		// This is the width of the life bar per point of life. For example, a scale of 1.0 and a
+		// resistance of 10 give 0.1 per point, so a rocket (5) takes off 0.5.
 		lifebarDivider = trLifeBar.localScale.x / lifebarVal;
 		// This seeds the life counter in carscript. LifebarMinus only reaches game over once
 		// carscript has brought that counter to zero or below.
@@ -297,7 +297,7 @@ public class GameplayUI : MonoBehaviour
 	void LifebarMinus (int damage)
 	{
 		Vector3 temp = trLifeBar.localScale;
-		temp.x -= lifebarDivider;
+		temp.x -= lifebarDivider * damage;
 		trLifeBar.localScale = temp;
 
 
@@ -305,7 +305,7 @@ public class GameplayUI : MonoBehaviour
 		Vector3 temp1 = trLifeBar.position;
 		// The scale shrinks about the bar's centre. Moving the bar by half the width removed keeps
 		// one end where it was, so the bar empties from one side.
-		temp1.x -= (lifebarDivider / 2);
+		temp1.x -= (lifebarDivider * damage / 2);
 		trLifeBar.position = temp1;
 
 
@@ -819,11 +819,13 @@ public class GameplayUI : MonoBehaviour
 
 	void ShowAchievementNotification (string achievementID)
 	{
-		if (Application.platform == RuntimePlatform.IPhonePlayer) {
-			Debug.Log ("achiv");
-		} else {
-			Debug.Log ("achiv");
-		}
+		// Each achievement is shown once; the box slides down into view and back after 4.5 s.
+		if (MainMenuUI.UnlockedAchievements.Contains(achievementID)) return;
+		MainMenuUI.UnlockedAchievements.Add(achievementID);
+		if (!achievementBox) achievementBox = GameObject.Find("achievement_box");
+		achievementBox.GetComponent<TextMesh>().text = CommonFunctions.GetAchievementName(achievementID);
+		iTween.MoveTo(achievementBox, iTween.Hash("y", 18f, "time", 0.5f, "easetype", iTween.EaseType.linear));
+		StartCoroutine(HideAchievementNotification());
 	}
 
 	IEnumerator HideAchievementNotification ()

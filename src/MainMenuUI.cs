@@ -881,8 +881,8 @@ public class MainMenuUI : MonoBehaviour
 
         goPopupbg.GetComponent<Renderer>().enabled = true;
 
-        // Zero amounts leave the earlier add values unchanged, and doneOk still adds them to the
-        // stored totals.
+        // Types the pack lacks add nothing in doneOk.
+        addBullets = addGrenades = addRockets = addMissiles = 0;
         if (ammosBullets != 0)
         {
             addBullets = ammosBullets;
@@ -975,8 +975,7 @@ public class MainMenuUI : MonoBehaviour
                     PlayerPrefs.SetInt("totalexpense", PlayerPrefs.GetInt("totalexpense") + purchaseCashValue);
 
                     // Each ammo type is added to its stored total, or the purchased amount becomes
-                    // the first total. Types not in the pack add their add value, which is
-                    // whatever the last popup stored.
+                    // the first total. Types not in the pack add 0.
                     if (PlayerPrefs.HasKey("bullets"))
                     {
                         totalBullets = PlayerPrefs.GetInt("bullets");
@@ -1023,7 +1022,8 @@ public class MainMenuUI : MonoBehaviour
                     InitialCashValue -= purchaseTruckUnlockedValue;
                     PlayerPrefs.SetInt("totalexpense", PlayerPrefs.GetInt("totalexpense") + purchaseTruckUnlockedValue);
 
-                    // The locked state is read back from player preferences, not set here.
+                    // Marked unlocked in the dictionary and the saved data, then read back.
+                    CommonFunctions.changeGameDictionary("playertruck_" + purchaseTruckNo + "locked", "no");
                     getPlayerTruckData[purchaseTruckNo, 2] = PlayerPrefs.GetString("playertruck_" + purchaseTruckNo + "locked");
                     GameObject cash = GameObject.Find("btn_truck" + purchaseTruckNo + "/cash_icon");
                     cash.active = false;
@@ -1044,10 +1044,9 @@ public class MainMenuUI : MonoBehaviour
                     tm.transform.localPosition = new Vector3(0.4f, 0.4f, 0.25f);
                     tm.transform.parent.GetComponent<Collider>().enabled = false;
                     // The weapon code is characters 2-3 of the dictionary name, such as "MG" or
-                    // "GL". The ammo comes from TruckSelection.selectedTruck, not from the truck
-                    // just bought.
-                    strWeapon1 = CommonFunctions.getGameDictionaryData("playertruck_" + (int)TruckSelection.selectedTruck + "weapon1").Substring(2, 2);
-                    ammo1 = int.Parse(CommonFunctions.getGameDictionaryData("playertruck_" + (int)TruckSelection.selectedTruck + "ammos1"));
+                    // "GL". The ammo is that of the truck just bought.
+                    strWeapon1 = CommonFunctions.getGameDictionaryData("playertruck_" + purchaseTruckNo + "weapon1").Substring(2, 2);
+                    ammo1 = int.Parse(CommonFunctions.getGameDictionaryData("playertruck_" + purchaseTruckNo + "ammos1"));
 
                     // Buttons of every unlocked truck lose their collider so they can't be bought
                     // again.
@@ -1086,14 +1085,14 @@ public class MainMenuUI : MonoBehaviour
                     }
                     // The text "null" marks a truck without a second weapon. Substring and
                     // int.Parse run only for other values.
-                    if (CommonFunctions.getGameDictionaryData("playertruck_" + (int)TruckSelection.selectedTruck + "weapon2") == "null")
+                    if (CommonFunctions.getGameDictionaryData("playertruck_" + purchaseTruckNo + "weapon2") == "null")
                     {
-                        strWeapon2 = CommonFunctions.getGameDictionaryData("playertruck_" + (int)TruckSelection.selectedTruck + "weapon2");
+                        strWeapon2 = CommonFunctions.getGameDictionaryData("playertruck_" + purchaseTruckNo + "weapon2");
                     }
                     else
                     {
-                        strWeapon2 = CommonFunctions.getGameDictionaryData("playertruck_" + (int)TruckSelection.selectedTruck + "weapon2").Substring(2, 2);
-                        ammo2 = int.Parse(CommonFunctions.getGameDictionaryData("playertruck_" + (int)TruckSelection.selectedTruck + "ammos2"));
+                        strWeapon2 = CommonFunctions.getGameDictionaryData("playertruck_" + purchaseTruckNo + "weapon2").Substring(2, 2);
+                        ammo2 = int.Parse(CommonFunctions.getGameDictionaryData("playertruck_" + purchaseTruckNo + "ammos2"));
                         switch (strWeapon2)
                         {
                             case "GL":
@@ -1218,6 +1217,13 @@ public class MainMenuUI : MonoBehaviour
 
     private void ShowAchievementNotification(string achievementID)
     {
+        // Each achievement is shown once; the box slides down into view and back after 4.5 s.
+        if (MainMenuUI.UnlockedAchievements.Contains(achievementID)) return;
+        MainMenuUI.UnlockedAchievements.Add(achievementID);
+        if (!achievementBox) achievementBox = GameObject.Find("achievement_box");
+        achievementBox.GetComponent<TextMesh>().text = CommonFunctions.GetAchievementName(achievementID);
+        iTween.MoveTo(achievementBox, iTween.Hash("y", 1f, "time", 0.5f, "easetype", iTween.EaseType.linear));
+        StartCoroutine(HideAchievementNotification());
     }
 
     /// <summary>

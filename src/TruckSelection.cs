@@ -267,8 +267,8 @@ public class TruckSelection : MonoBehaviour {
 
             // Characters 2 and 3 of the weapon id pick the ammo pool; for example "xxMG01" gives
             // "MG". The id must have at least four characters.
-            strWeapon1 = CommonFunctions.getGameDictionaryData("playertruck_" + (int)selectedTruck + "weapon1").Substring(2, 2);
-            ammo1 = int.Parse(CommonFunctions.getGameDictionaryData("playertruck_" + (int)selectedTruck + "ammos1"));
+            strWeapon1 = CommonFunctions.getGameDictionaryData("playertruck_" + cntTruck + "weapon1").Substring(2, 2);
+            ammo1 = int.Parse(CommonFunctions.getGameDictionaryData("playertruck_" + cntTruck + "ammos1"));
 
             // Only MG, TG and SG add to an existing bullet count, but a first purchase stores
             // ammo1 whatever the weapon.
@@ -290,14 +290,14 @@ public class TruckSelection : MonoBehaviour {
             }
 
             // "null" means no second weapon, so no ammo is added.
-            if (CommonFunctions.getGameDictionaryData("playertruck_" + (int)selectedTruck + "weapon2") == "null")
+            if (CommonFunctions.getGameDictionaryData("playertruck_" + cntTruck + "weapon2") == "null")
             {
-                strWeapon2 = CommonFunctions.getGameDictionaryData("playertruck_" + (int)selectedTruck + "weapon2");
+                strWeapon2 = CommonFunctions.getGameDictionaryData("playertruck_" + cntTruck + "weapon2");
             }
             else
             {
-                strWeapon2 = CommonFunctions.getGameDictionaryData("playertruck_" + (int)selectedTruck + "weapon2").Substring(2, 2);
-                ammo2 = int.Parse(CommonFunctions.getGameDictionaryData("playertruck_" + (int)selectedTruck + "ammos2"));
+                strWeapon2 = CommonFunctions.getGameDictionaryData("playertruck_" + cntTruck + "weapon2").Substring(2, 2);
+                ammo2 = int.Parse(CommonFunctions.getGameDictionaryData("playertruck_" + cntTruck + "ammos2"));
                 switch (strWeapon2)
                 {
                     case "GL":
@@ -650,6 +650,13 @@ public class TruckSelection : MonoBehaviour {
     #region Achievement Box PopUp
     void ShowAchievementNotification(string achievementID)
     {
+        // Each achievement is shown once; the box slides down into view and back after 4.5 s.
+        if (MainMenuUI.UnlockedAchievements.Contains(achievementID)) return;
+        MainMenuUI.UnlockedAchievements.Add(achievementID);
+        if (!achievementBox) achievementBox = GameObject.Find("achievement_box");
+        achievementBox.GetComponent<TextMesh>().text = CommonFunctions.GetAchievementName(achievementID);
+        iTween.MoveTo(achievementBox, iTween.Hash("y", 24f, "time", 0.5f, "easetype", iTween.EaseType.linear));
+        StartCoroutine(HideAchievementNotification());
     }
 
     IEnumerator HideAchievementNotification()

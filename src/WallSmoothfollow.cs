@@ -17,6 +17,6 @@ Transform trWall;
 		
 	void LateUpdate () {
 		// LateUpdate runs after the truck has moved this frame, so the wall never lags a frame.
-		trWall.position = new Vector3(trWall.position.x,trWall.position.x,mycontroller.position.z  - 300);
+		trWall.position = new Vector3(trWall.position.x,trWall.position.y,mycontroller.position.z  - 300);
 	}
 }

@@ -5,8 +5,8 @@ using UnityEngine;
 /// <summary>
 /// Player vehicle controller. Much of its state is static (speed, life, game over, pause, power-up
 /// status), so other scripts read and write it directly and every scene load must reset it. Awake
-/// and Start reset only part of it; isGameOver, cntPlayerLife, collectedPoints, hollowstatus and
-/// jumbostatus are not reset here.
+/// and Start reset only part of it; isGameOver, cntPlayerLife and collectedPoints are not reset
+/// here.
 /// </summary>
 public class carscript : MonoBehaviour
 {
@@ -423,6 +423,8 @@ public class carscript : MonoBehaviour
         this.biasFraction = 0f;
         this.carRenderers = base.gameObject.GetComponentsInChildren<Renderer>();
         carscript.stromstatus = carscript.StromStatus.deactive;
+        carscript.hollowstatus = carscript.HollowStatus.deactive;
+        carscript.jumbostatus = carscript.JumboStatus.deactive;
 
         this.lastPosition = base.transform.position;
         carscript.blnPause = false;
@@ -478,9 +480,8 @@ public class carscript : MonoBehaviour
             carInitialSpeed = 40;
             return;
         }
-        // The distance is truncated to an int each frame, so any per-frame movement under 1 unit
-        // adds nothing.
-        carscript.runDistance += (int)Vector3.Distance(base.transform.position, this.lastPosition);
+        // The distance moved this frame, as it is.
+        carscript.runDistance += Vector3.Distance(base.transform.position, this.lastPosition);
         this.lastPosition  = base.transform.position;
         // Tiny random y jitter gives a rumbling ride above walking pace.
         if (carInitialSpeed > 10f)
@@ -604,6 +605,8 @@ public class carscript : MonoBehaviour
                     if (this.camMain.fieldOfView <= 60f)
                     {
                         carscript.stromstatus = carscript.StromStatus.deactive;
+        carscript.hollowstatus = carscript.HollowStatus.deactive;
+        carscript.jumbostatus = carscript.JumboStatus.deactive;
                     }
                     break;
                 }
@@ -1099,6 +1102,13 @@ public class carscript : MonoBehaviour
 
     private void ShowAchievementNotification(string achievementID)
     {
+        // Each achievement is shown once; the box slides down into view and back after 4.5 s.
+        if (MainMenuUI.UnlockedAchievements.Contains(achievementID)) return;
+        MainMenuUI.UnlockedAchievements.Add(achievementID);
+        if (!this.achievementBox) this.achievementBox = GameObject.Find("achievement_box");
+        this.achievementBox.GetComponent<TextMesh>().text = CommonFunctions.GetAchievementName(achievementID);
+        iTween.MoveTo(this.achievementBox, iTween.Hash("y", 18f, "time", 0.5f, "easetype", iTween.EaseType.linear));
+        StartCoroutine(HideAchievementNotification());
     }
 
     /// <summary>

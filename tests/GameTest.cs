@@ -38,5 +38,31 @@ public abstract class GameTest : IDisposable
         host.Wait(1.2f);
     }
 
+    /// <summary>Saved data written before a launch, as an earlier session would have left it.</summary>
+    protected void Saved(params (string key, object value)[] values)
+    {
+        PlayerPrefs.Load(prefsFile);
+        foreach (var (key, value) in values)
+        {
+            if (value is int i) PlayerPrefs.SetInt(key, i);
+            else if (value is float f) PlayerPrefs.SetFloat(key, f);
+            else PlayerPrefs.SetString(key, (string)value);
+        }
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>A run of the truck, chosen in truck selection as a player would, past its intro.</summary>
+    protected void Run(int truck, params (string key, object value)[] saved)
+    {
+        Saved(saved.Concat(new (string, object)[] { ("gameLevel", truck / 3 + 1), ("playertruck_" + truck + "locked", "no"), ("StartMessageTruck", 1) }).ToArray());
+        Start("TruckSelection");
+        for (int i = 0; i < truck % 3; i++) host.Tap("btnNext");
+        host.Tap("btnGo");
+        host.Wait(4.5f);
+        Assert.Equal("GamePlay", host.Scene);
+    }
+
+    protected int Pref(string key) { return PlayerPrefs.GetInt(key); }
+
     protected void NoErrors() { Assert.DoesNotContain(host.Lines, l => l.StartsWith("Error")); }
 }

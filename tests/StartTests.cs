@@ -14,4 +14,30 @@ public class StartTests : GameTest
         Assert.Equal("Splash", host.Scene);
         NoErrors();
     }
+
+    [Fact]
+    public void IntroMoviePlaysThenLoadsSplash()
+    {
+        Start("Video");
+        host.Frame();
+        Assert.True(Printed("PlayFullScreenMovie fighter.m4v"));
+        Assert.Equal("Splash", host.Scene);
+    }
+
+    [Theory]
+    [InlineData(960, 640, "splash_iPhone4")]
+    [InlineData(1136, 680, "splash_iPhone5")]
+    [InlineData(1280, 720, "splash_iPad")]
+    public void SplashPicksTheImageForTheAspectThenLoadsTheMenu(int width, int height, string image)
+    {
+        Start("Splash", width, height);
+        foreach (string other in new[] { "splash_iPad", "splash_iPhone4", "splash_iPhone5" })
+            Assert.Equal(other == image, Obj(other).activeSelf);
+        host.Wait(2.52f);
+        Assert.Equal(1f, Obj(image).GetComponent<Renderer>().material.color.a);
+        Assert.True(Printed("CaptureScreenshot splash.png"));
+        Assert.Equal("Splash", host.Scene);
+        host.Wait(0.5f);
+        Assert.Equal("MainMenu", host.Scene);
+    }
 }
