@@ -25,7 +25,7 @@ namespace Player
 
         /// <summary>
         /// A fresh engine on the scene, with the saved data of prefsFile. A run that starts past the menu
-        /// takes the level the menu saved, as the menu would have set it.
+        /// takes the saved level and cash, as the menu would have set them.
         /// </summary>
         public void Start(string scene = "CompanySplash", string prefsFile = "playerprefs.txt", int width = 1280, int height = 720, int seed = 0)
         {
@@ -39,6 +39,7 @@ namespace Player
             Screen.height = height;
             PlayerPrefs.Load(prefsFile);
             MainMenuUI.gamelevel = (MainMenuUI.GameLevel)PlayerPrefs.GetInt("gameLevel", 1);
+            MainMenuUI.InitialCashValue = PlayerPrefs.GetInt("totalcash");
             Engine.LoadScene(scene);
             Frame();
         }

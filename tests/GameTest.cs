@@ -17,7 +17,13 @@ public abstract class GameTest : IDisposable
 
     public void Dispose() { File.Delete(prefsFile); }
 
-    protected void Start(string scene, int width = 1280, int height = 720) { host.Start(scene, prefsFile, width, height); }
+    bool started;
+
+    protected void Start(string scene, int width = 1280, int height = 720)
+    {
+        started = true;
+        host.Start(scene, prefsFile, width, height);
+    }
 
     /// <summary>Saves and starts the scene again, as a new launch would.</summary>
     protected void Relaunch(string scene)
@@ -41,6 +47,7 @@ public abstract class GameTest : IDisposable
     /// <summary>Saved data written before a launch, as an earlier session would have left it.</summary>
     protected void Saved(params (string key, object value)[] values)
     {
+        if (started) PlayerPrefs.Save();
         PlayerPrefs.Load(prefsFile);
         foreach (var (key, value) in values)
         {

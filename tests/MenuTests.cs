@@ -115,7 +115,6 @@ public class MenuTests : GameTest
 
         // The cooldown is counted from the time reset() saved; a relaunch goes on from what is left.
         DateTime now = DateTime.Now;
-        PlayerPrefs.Save();
         Saved(("nian", now.Year), ("yue", now.Month), ("ri", now.Day), ("shi", now.Hour), ("fen", now.Minute), ("miao", now.Second));
         Relaunch("MainMenu");
         host.Frame();
