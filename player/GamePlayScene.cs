@@ -278,7 +278,7 @@ namespace Player
 
         static void Props()
         {
-            Get<WallSmoothfollow>("wall").transform.position = new Vector3(0, 0, 300);
+            Get<WallSmoothfollow>("wall").transform.position = new Vector3(-10, 0, 300);
             Rend("trafficcar");
             Get<TrafficCar>("trafficcar").transform.position = new Vector3(-4, 0, -300);
             var chopper = Get<Chopper>("chopper");

@@ -137,6 +137,11 @@ namespace Player
         {
             GameObject a = GameObject.Find(name), b = GameObject.Find(other);
             if (!a || !b) { Print("No active object " + (!a ? name : other)); return; }
+            foreach (GameObject go in new[] { a, b })
+            {
+                Collider c = go.GetComponent<Collider>();
+                if (c == null || !c.enabled) { Print(go.name + " has no enabled collider: nothing happens"); return; }
+            }
             Engine.SendPhysicsEvent(eventName, a, b);
         }
 

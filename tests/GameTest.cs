@@ -58,16 +58,25 @@ public abstract class GameTest : IDisposable
         PlayerPrefs.Save();
     }
 
-    /// <summary>A run of the truck, chosen in truck selection as a player would, past its intro.</summary>
-    protected void Run(int truck, params (string key, object value)[] saved)
+    /// <summary>The truck chosen in truck selection as a player would, and Go: the run's first frame.</summary>
+    protected void Go(int truck, params (string key, object value)[] saved)
     {
         Saved(saved.Concat(new (string, object)[] { ("gameLevel", truck / 3 + 1), ("playertruck_" + truck + "locked", "no"), ("StartMessageTruck", 1) }).ToArray());
         Start("TruckSelection");
         for (int i = 0; i < truck % 3; i++) host.Tap("btnNext");
         host.Tap("btnGo");
-        host.Wait(4.5f);
+        host.Wait(0.12f);
         Assert.Equal("GamePlay", host.Scene);
     }
+
+    /// <summary>A run past its intro.</summary>
+    protected void Run(int truck, params (string key, object value)[] saved)
+    {
+        Go(truck, saved);
+        host.Wait(4.3f);
+    }
+
+    protected Vector3 Position(string name) { return Obj(name).transform.position; }
 
     protected int Pref(string key) { return PlayerPrefs.GetInt(key); }
 
