@@ -85,8 +85,8 @@ namespace Player
             Rend("playertruck/body").sharedMaterial = Mat("truckbody");
             Get<ParticleEmitter>("playertruck/body/FX_Water");
             foreach (string wheel in new[] { "FL", "FR", "RL", "RR" }) Rend("playertruck/" + wheel).sharedMaterial = Mat("tyre");
-            var weapons = new List<GameObject> { Obj("playertruck/Weapon_Primary", new Vector3(0, 0.4f, -0.6f)) };
-            if (secondWeapon) weapons.Add(Obj("playertruck/Weapon_Secondary", new Vector3(0.3f, 0.4f, -0.6f)));
+            var weapons = new List<GameObject> { Obj("playertruck/Weapon_Primary", new Vector3(0, 0.2f, -0.6f)) };
+            if (secondWeapon) weapons.Add(Obj("playertruck/Weapon_Secondary", new Vector3(0.3f, 0.2f, -0.6f)));
             foreach (GameObject w in weapons) Get<MachineGun>(w);
             if (secondWeapon) Get<MachineGun>("playertruck/Weapon_Secondary").damage = 5;
             car.listOfWeapons = weapons.ToArray();
