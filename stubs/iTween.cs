@@ -122,7 +122,7 @@ public class iTween : MonoBehaviour
     {
         if (done || !isRunning) return;
         elapsed += unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
-        float t = Mathf.Clamp01(elapsed / duration);
+        float t = Mathf.Clamp01(elapsed / duration + 1e-5f);
         Apply(reverse ? 1 - t : t);
         if (t < 1) return;
         if (loop == LoopType.none) { Finish(); return; }
