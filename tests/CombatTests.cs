@@ -5,14 +5,6 @@ using Xunit;
 /// <summary>Jobs 21 and 22: combat and game over.</summary>
 public class CombatTests : GameTest
 {
-    void Hit(string shot)
-    {
-        var go = new GameObject(shot);
-        go.AddComponent<BoxCollider>();
-        host.Physics("OnCollisionEnter", shot);
-        Object.Destroy(go);
-    }
-
     float Bar() { return Obj("GUI/top_center_lifebar/bar_green").transform.localScale.x; }
 
     [Fact]

@@ -76,6 +76,15 @@ public abstract class GameTest : IDisposable
         host.Wait(4.3f);
     }
 
+    /// <summary>An enemy shot of that name striking the truck.</summary>
+    protected void Hit(string shot)
+    {
+        var go = new GameObject(shot);
+        go.AddComponent<BoxCollider>();
+        host.Physics("OnCollisionEnter", shot);
+        UnityEngine.Object.Destroy(go);
+    }
+
     protected Vector3 Position(string name) { return Obj(name).transform.position; }
 
     protected int Pref(string key) { return PlayerPrefs.GetInt(key); }

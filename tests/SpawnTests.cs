@@ -13,14 +13,6 @@ public class SpawnTests : GameTest
         host.Physics("OnTriggerEnter", power);
     }
 
-    void Hit(string shot)
-    {
-        var go = new GameObject(shot);
-        go.AddComponent<BoxCollider>();
-        host.Physics("OnCollisionEnter", shot);
-        Object.Destroy(go);
-    }
-
     [Fact]
     public void CashObstaclesEnemiesPowersAndLowAmmunitionSpawnOnTheirClocks()
     {
