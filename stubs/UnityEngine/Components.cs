@@ -95,8 +95,6 @@ namespace UnityEngine
     {
         public Collision(GameObject other) { gameObject = other; }
         public GameObject gameObject { get; private set; }
-        public Transform transform { get { return gameObject.transform; } }
-        public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
     }
 
     /// <summary>Moves by its velocity each physics step; forces change the velocity. No collisions, no gravity.</summary>
@@ -113,9 +111,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
         public Collider collider;
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public static class Physics
@@ -142,7 +138,7 @@ namespace UnityEngine
                 if (near > 0 && near < best)
                 {
                     best = near;
-                    hitInfo = new RaycastHit { point = origin + dir * near, distance = near, collider = c };
+                    hitInfo = new RaycastHit { point = origin + dir * near, collider = c };
                 }
             }
             return best != float.MaxValue;

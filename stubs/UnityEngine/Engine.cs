@@ -220,8 +220,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get { return Engine.FrameTime * timeScale; } }
         public static float time { get { return (float)clock; } }
-        public static float unscaledTime { get { return (float)unscaledClock; } }
-        public static float realtimeSinceStartup { get { return (float)unscaledClock; } }
 
         internal static void Advance(float frame)
         {

@@ -58,7 +58,7 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
     }
 
-    public enum KeyCode { None = 0, Space = 32, B = 98, Escape = 27, RightArrow = 275, LeftArrow = 276 }
+    public enum KeyCode { Space = 32, B = 98, Escape = 27, RightArrow = 275, LeftArrow = 276 }
 
     /// <summary>Only declared by the menu script; touches reach the game through the Animation2D observers.</summary>
     public struct Touch { }
@@ -144,7 +144,7 @@ namespace UnityEngine
         public static float haloStrength = 0.5f;
     }
 
-    public enum RuntimePlatform { LinuxPlayer = 13, IPhonePlayer = 8, Android = 11 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
