@@ -605,8 +605,6 @@ public class carscript : MonoBehaviour
                     if (this.camMain.fieldOfView <= 60f)
                     {
                         carscript.stromstatus = carscript.StromStatus.deactive;
-        carscript.hollowstatus = carscript.HollowStatus.deactive;
-        carscript.jumbostatus = carscript.JumboStatus.deactive;
                     }
                     break;
                 }
