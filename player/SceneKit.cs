@@ -1,5 +1,4 @@
 // Helpers the scene builders use to make objects in code, as a scene file would hold them.
-using System;
 using System.Linq;
 using UnityEngine;
 
@@ -88,7 +87,5 @@ namespace Player
         public static Transform T(string path) { return Obj(path).transform; }
 
         public static void Hide(string path) { Obj(path).SetActive(false); }
-
-        public static string[] Range(string format, int count) { return Enumerable.Range(0, count).Select(i => string.Format(format, i)).ToArray(); }
     }
 }

@@ -1,6 +1,5 @@
 // The scenes the scripts load, built in code: only the objects each scene's scripts look up, with the
 // components they get from them and the inspector fields they read.
-using System;
 using System.Linq;
 using UnityEngine;
 using static Player.SceneKit;
@@ -9,8 +8,6 @@ namespace Player
 {
     public static class Scenes
     {
-        public static readonly string[] Names = { "CompanySplash", "Video", "Splash", "MainMenu", "TruckSelection", "Story", "GamePlay" };
-
         /// <summary>Builds the named scene (names compare without case); false when there is none.</summary>
         public static bool Build(string name)
         {

@@ -50,7 +50,7 @@ namespace UnityEngine
         {
             MethodInfo m = Messages.Find(GetType(), methodName);
             if (m == null) throw new MissingMethodException(GetType().Name, methodName);
-            return StartCoroutine((IEnumerator)Messages.Call(this, m, null, false));
+            return StartCoroutine((IEnumerator)Messages.Call(this, m, null));
         }
 
         internal void Advance(Coroutine co)

@@ -176,14 +176,14 @@ namespace UnityEngine
             return c;
         }
 
-        public void SendMessage(string methodName) { Messages.Send(this, methodName, null, false); }
-        public void SendMessage(string methodName, object value) { Messages.Send(this, methodName, value, true); }
+        public void SendMessage(string methodName) { Messages.Send(this, methodName, null); }
+        public void SendMessage(string methodName, object value) { Messages.Send(this, methodName, value); }
         public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null); }
         public void BroadcastMessage(string methodName, object value)
         {
             bool any = false;
             foreach (Transform t in transform.Tree().ToList())
-                if (t.gameObject.activeInHierarchy) any |= Messages.Deliver(t.gameObject, methodName, value, value != null);
+                if (t.gameObject.activeInHierarchy) any |= Messages.Deliver(t.gameObject, methodName, value);
             if (!any) Messages.NoReceiver(this, methodName);
         }
         public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -191,7 +191,7 @@ namespace UnityEngine
         {
             bool any = false;
             for (Transform t = transform; t != null; t = t.parent)
-                if (t.gameObject.activeInHierarchy) any |= Messages.Deliver(t.gameObject, methodName, value, true);
+                if (t.gameObject.activeInHierarchy) any |= Messages.Deliver(t.gameObject, methodName, value);
             if (!any && options == SendMessageOptions.RequireReceiver) Messages.NoReceiver(this, methodName);
         }
 
@@ -310,7 +310,7 @@ namespace UnityEngine
             return m;
         }
 
-        internal static object Call(MonoBehaviour target, MethodInfo m, object value, bool hasValue)
+        internal static object Call(MonoBehaviour target, MethodInfo m, object value)
         {
             ParameterInfo[] ps = m.GetParameters();
             object[] args = new object[ps.Length];
@@ -328,10 +328,10 @@ namespace UnityEngine
         internal static object CallEvent(MonoBehaviour target, string name, object value = null)
         {
             MethodInfo m = Find(target.GetType(), name);
-            return m == null ? null : Call(target, m, value, value != null);
+            return m == null ? null : Call(target, m, value);
         }
 
-        internal static bool Deliver(GameObject go, string methodName, object value, bool hasValue)
+        internal static bool Deliver(GameObject go, string methodName, object value)
         {
             bool any = false;
             foreach (Component c in go.components.ToList())
@@ -340,16 +340,16 @@ namespace UnityEngine
                 MethodInfo m = Find(mb.GetType(), methodName);
                 if (m == null) continue;
                 any = true;
-                object result = Call(mb, m, value, hasValue);
+                object result = Call(mb, m, value);
                 if (result is IEnumerator routine) mb.StartCoroutine(routine);
             }
             return any;
         }
 
-        internal static void Send(GameObject go, string methodName, object value, bool hasValue)
+        internal static void Send(GameObject go, string methodName, object value)
         {
             if (!go.activeInHierarchy) return;
-            if (!Deliver(go, methodName, value, hasValue)) NoReceiver(go, methodName);
+            if (!Deliver(go, methodName, value)) NoReceiver(go, methodName);
         }
 
         internal static void NoReceiver(GameObject go, string methodName)
