@@ -297,7 +297,9 @@ public class GameplayUI : MonoBehaviour
 	void LifebarMinus (int damage)
 	{
 		Vector3 temp = trLifeBar.localScale;
-		temp.x -= lifebarDivider * damage;
+		// The last hit takes off what was left of the bar, so it ends at zero whatever the damage.
+		float minus = carscript.cntPlayerLife > 0 ? lifebarDivider * damage : temp.x;
+		temp.x -= minus;
 		trLifeBar.localScale = temp;
 
 
@@ -305,7 +307,7 @@ public class GameplayUI : MonoBehaviour
 		Vector3 temp1 = trLifeBar.position;
 		// The scale shrinks about the bar's centre. Moving the bar by half the width removed keeps
 		// one end where it was, so the bar empties from one side.
-		temp1.x -= (lifebarDivider * damage / 2);
+		temp1.x -= (minus / 2);
 		trLifeBar.position = temp1;
 
 

@@ -1673,7 +1673,7 @@ public class MainMenuUI : MonoBehaviour
                             tm.text = string.Empty;
                             TruckBool = true;
                             tm.transform.localPosition = new Vector3(0.4f, 0.4f, 0.25f);
-                            GameObject cash = GameObject.Find("Store/3_Trucks/box_" + boxCount + "/Truck_" + counter + "/btn_truck" + counter + "/cash_icon");
+                            GameObject cash = tm.transform.parent.Find("cash_icon").gameObject;
                             cash.active = false;
                             tm.transform.parent.GetComponent<Collider>().enabled = false;
                         }

@@ -339,7 +339,7 @@ public class TruckSelection : MonoBehaviour {
 
                 }
             }
-            goLocked.SetActiveRecursively(false);
+            goLocked.SetActive(false);
         }
         else
         {

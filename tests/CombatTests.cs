@@ -41,6 +41,7 @@ public class CombatTests : GameTest
         Assert.False(carscript.isGameOver);
         Hit("enemymissile");
         Assert.True(carscript.isGameOver);
+        Assert.Equal(0f, Bar());
     }
 
     class ApproxLife : System.Collections.Generic.IEqualityComparer<(int, float)>

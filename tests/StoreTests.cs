@@ -75,6 +75,10 @@ public class StoreTests : GameTest
         Assert.Equal("18000", Text("btn_truck11/lbl_price"));
         Assert.Equal("", Text("btn_truck0/lbl_price"));
         Assert.False(Obj("btn_truck0/cash_icon").activeSelf);
+        host.Tap("btnBackStore");
+        host.Tap("store2");
+        Assert.Equal("6000", Text("btn_truck4/lbl_price"));
+        NoErrors();
         host.Mouse(640, 200, 640, 600);
         host.Wait(3);
         Assert.InRange(Obj("camStore").transform.position.y, -25.5f, -10f);

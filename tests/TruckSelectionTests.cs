@@ -45,7 +45,7 @@ public class TruckSelectionTests : GameTest
     [Fact]
     public void UnlockingWithEnoughCashBuysTheShownTruckWithItsOwnAmmunition()
     {
-        Select(2, ("totalcash", 7000), ("StartMessageTruck", 1), ("trucksunlocked", 1), ("bullets", 10), ("grenades", 10));
+        Select(2, ("totalcash", 12000), ("StartMessageTruck", 1), ("trucksunlocked", 1), ("bullets", 10), ("grenades", 10));
         host.Tap("btnNext");
         host.Tap("TapToUnlock");
         Assert.True(Obj("popup_inapp/btnCancel").activeSelf);
@@ -53,14 +53,26 @@ public class TruckSelectionTests : GameTest
         host.Wait(0.4f);
         host.Tap("btnOk");
         host.Wait(0.4f);
-        Assert.Equal(1000, Pref("totalcash"));
-        Assert.Equal("1000", Text("GUI/lbl_TotalCash"));
+        Assert.Equal(6000, Pref("totalcash"));
+        Assert.Equal("6000", Text("GUI/lbl_TotalCash"));
         Assert.Equal("no", PlayerPrefs.GetString("playertruck_4locked"));
         Assert.Equal(2, Pref("trucksunlocked"));
         Assert.Equal(6000, Pref("totalexpense"));
         Assert.Equal((110, 60), (Pref("bullets"), Pref("grenades")));
         Assert.False(Obj("Locked_Sphere").activeSelf);
         Assert.True(Obj("btnNext").GetComponent<Collider>().enabled);
+
+        // The other locked truck of the level, in the same visit.
+        host.Tap("btnPrev");
+        host.Frame();
+        Assert.True(Obj("Locked_Sphere/TapToUnlock").activeInHierarchy);
+        Assert.Equal("5000", Text("Locked_Sphere/lbl_price"));
+        Assert.True(Obj("Locked_Sphere/lbl_price").activeInHierarchy);
+        host.Tap("TapToUnlock");
+        host.Wait(0.4f);
+        host.Tap("btnOk");
+        host.Wait(0.4f);
+        Assert.Equal((1000, "no"), (Pref("totalcash"), PlayerPrefs.GetString("playertruck_3locked")));
     }
 
     [Fact]
