@@ -197,13 +197,24 @@ namespace Player
                 Obj(patches[i], new Vector3(0, 0, -520 * i));
                 string root = i < 3 ? patches[i] : patches[i] + "/0";
                 Rend(root + "/ground" + (i == 0 ? "" : i.ToString())).sharedMaterial = Mat("grassground");
-                for (int level = 1; level <= 3; level++) Rend(root + "/Level" + level + "/road").sharedMaterial = Mat("road" + level);
+                // One set at a time: setLevel and each crossing switch the LevelK roads of patches 0-2
+                // on and off, while patch 3's three roads stay active and only their renderers change.
+                for (int level = 1; level <= 3; level++)
+                {
+                    Renderer road = Rend(root + "/Level" + level + "/road", i < 3);
+                    road.sharedMaterial = Mat("road" + level);
+                    road.gameObject.SetActive(i == 3);
+                }
             }
             // track_jungle3's second child is the bridge that cycles the environment.
             GameObject bridge = Obj("track_jungle3/1", new Vector3(0, 0, -260));
             bridge.tag = "tagBridgeStart";
             Get<BoxCollider>(bridge).isTrigger = true;
             bridge.transform.localScale = new Vector3(20, 10, 40);
+            // At the bridge's far end the truck brings spawns back; it comes and goes with the bridge.
+            GameObject startInstance = Obj("track_jungle3/1/startInstance", new Vector3(0, 0, -0.5f));
+            Get<BoxCollider>(startInstance).isTrigger = true;
+            startInstance.SetActive(false);
             var env = Get<ChangeRoadEnv>(bridge);
             env.matSkyLevel1 = Mat("sky1");
             env.matSkyLevel2 = Mat("sky2");

@@ -79,6 +79,8 @@ public class RunTests : GameTest
         Assert.True(Obj("weather/snow").GetComponent<ParticleEmitter>().emit);
         Assert.False(Obj("weather/rain").GetComponent<ParticleEmitter>().emit);
         Assert.True(Obj("track_jungle3/0/Level2/road").GetComponent<Renderer>().enabled);
+        Assert.False(Obj("track_jungle3/0/Level1/road").GetComponent<Renderer>().enabled);
+        Assert.Equal((false, true), (Obj("track_jungle/Level1/road").activeSelf, Obj("track_jungle/Level2/road").activeSelf));
         host.Wait(2);
         Assert.Equal(-2080f, Position("track_jungle").z);
         Assert.Equal(-520f, Position("track_jungle1").z);
@@ -91,6 +93,7 @@ public class RunTests : GameTest
     {
         Run(0);
         Assert.Contains("has no enabled collider", Trigger("track_jungle3/1"));
+        Assert.Contains("No active object", Trigger("startInstance"));
         carscript.runDistance = 5000;
         host.Wait(20);
         Assert.True(createtrack.blnStopEnemy);
@@ -108,6 +111,9 @@ public class RunTests : GameTest
         host.Physics("OnTriggerExit", "track_jungle3/1");
         Assert.False(Obj("track_jungle3/1").GetComponent<Collider>().enabled);
         Assert.False(Obj("playertruck/body/FX_Water").GetComponent<ParticleEmitter>().emit);
+        // The truck at the bridge's far end brings the spawns back.
+        Trigger("startInstance");
+        Assert.False(createtrack.blnStopEnemy);
     }
 
     string Trigger(string name)
