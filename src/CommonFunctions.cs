@@ -279,12 +279,13 @@ public class CommonFunctions : MonoBehaviour
 
     /// <summary>
     /// Replaces each cached lock flag of the 12 trucks with the saved preference; a key that was
-    /// never saved reads back as an empty string.
+    /// never saved keeps the built-in flag.
     /// </summary>
     public static void getPlayerData()
     {
         for (int i = 0; i < totalPlayerTrucks; i++)
         {
+            if (!PlayerPrefs.HasKey("playertruck_" + i.ToString() + "locked")) continue;
             // Remove and then Add, because Add throws if the key already exists.
             gameDictionary.Remove("playertruck_" + i.ToString() + "locked");
 

@@ -905,7 +905,8 @@ public class GameplayUI : MonoBehaviour
 	#endregion
 
 	public void getMoney() {
-		totalcash += 3000;
+		// The reward is added to the saved cash, which pickups may have changed since the field was read.
+		totalcash = PlayerPrefs.GetInt ("totalcash") + 3000;
 		tmCash.text = totalcash.ToString ();
 		PlayerPrefs.SetInt ("totalcash", totalcash);
 	}

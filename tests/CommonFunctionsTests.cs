@@ -24,6 +24,10 @@ public class CommonFunctionsTests : GameTest
         PlayerPrefs.SetString("playertruck_11locked", "yes");
         CommonFunctions.getPlayerData();
         Assert.Equal("yes", CommonFunctions.getGameDictionaryData("playertruck_11locked"));
+        // Flags never saved keep the built-in ones.
+        PlayerPrefs.DeleteAll();
+        CommonFunctions.getPlayerData();
+        Assert.Equal(("no", "yes"), (CommonFunctions.getGameDictionaryData("playertruck_0locked"), CommonFunctions.getGameDictionaryData("playertruck_11locked")));
     }
 
     [Fact]

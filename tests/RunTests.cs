@@ -10,6 +10,9 @@ public class RunTests : GameTest
     {
         Go(4, ("totalcash", 700), ("bullets", 33), ("grenades", 7));
         Assert.Equal("700", Text("GUI/top_left_cash/textCash_val"));
+        // The video reward adds to the saved cash, though no ammunition popup has read it yet.
+        GameplayUI._instance.getMoney();
+        Assert.Equal((3700, "3700"), (Pref("totalcash"), Text("GUI/top_left_cash/textCash_val")));
         Assert.Equal(("33", "7"), (Text("GUI/textAmmos_right"), Text("GUI/textAmmos_left")));
         Assert.True(Obj("GUI/btnGrenadeLeft").activeSelf);
         Assert.False(Obj("GUI/btnRocketLeft").activeSelf);
