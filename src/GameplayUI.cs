@@ -600,7 +600,7 @@ public class GameplayUI : MonoBehaviour
 			iTween.MoveTo (goPopupPause, iTween.Hash ("y", 50, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.linear));
 			iTween.MoveTo (goReloadRight, iTween.Hash ("x", 50, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.linear));
 
-			if (goReloadLeft.transform.GetChild (0).GetComponent<iTween>() && goReloadRight.transform.GetChild (0).GetComponent<iTween> ()) {
+			if (goReloadRight.transform.GetChild (0).GetComponent<iTween> ()) {
 				goReloadRight.transform.GetChild (0).GetComponent<iTween> ().isRunning = false;
 			}
 			// CheckReload runs again after resuming, so a low-ammo reload button slides back into
@@ -666,7 +666,7 @@ public class GameplayUI : MonoBehaviour
 			iTween.MoveTo (goPopupbullets, iTween.Hash ("x", 0, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.linear));
 			iTween.MoveTo (goReloadRight, iTween.Hash ("x", 50, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.linear));
 			
-			if (goReloadLeft.transform.GetChild (0).GetComponent<iTween>() && goReloadRight.transform.GetChild (0).GetComponent<iTween> ()) {
+			if (goReloadRight.transform.GetChild (0).GetComponent<iTween> ()) {
 				goReloadRight.transform.GetChild (0).GetComponent<iTween> ().isRunning = false;
 			}
 			break;

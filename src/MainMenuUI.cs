@@ -1837,8 +1837,8 @@ public class MainMenuUI : MonoBehaviour
         }
 
 
-        // While a cooldown runs, it is read back, lowered by the frame time and saved every frame.
-        // This way a restart continues from the stored value.
+        // While a cooldown runs, it is read back, lowered by the frame time and saved every frame
+        // with the time of the save (through reset), so isNewDay takes off only the time away.
         if(adTime <= 0){
             adNum.text = string.Empty;
         }
@@ -1846,6 +1846,9 @@ public class MainMenuUI : MonoBehaviour
             adTime = PlayerPrefs.GetFloat("adTime");
             adTime -= Time.deltaTime;
             PlayerPrefs.SetFloat("adTime",adTime);
+            float left = adTime;
+            reset();
+            adTime = left;
             adNum.text = Mathf.Round(adTime).ToString() + "s";
         }
             

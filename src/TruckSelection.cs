@@ -180,6 +180,8 @@ public class TruckSelection : MonoBehaviour {
         else
             tmWeapon2.text = playerTruckData[4];
 
+        tmAmmos1.text = "Ammo\n" + playerTruckData[5];
+        tmAmmos2.text = "Ammo\n" + playerTruckData[6];
         // When ammo2 is "null" the lock sphere is not updated here; Update sets it every frame.
         if (playerTruckData[6] == "null")
             tmAmmos2.text = string.Empty;

@@ -194,7 +194,7 @@ public class story_1 : MonoBehaviour {
         // Turns the global volume down to 0.2 for the fade to the end screen. This setting stays
         // in place after the scene changes.
         AudioListener.volume = .2f;
-        iTween.FadeTo(goEndScreen, iTween.Hash("alpha", 1, "time", 1.0f, "easetype", iTween.EaseType.linear, "oncomplete", "done", "oncompletetarget", gameObject));
+        iTween.FadeTo(goEndScreen, iTween.Hash("alpha", 1, "time", 1.0f, "easetype", iTween.EaseType.linear));
         yield return new WaitForSeconds(2.0f);
         // The end screen fades in over 1 s, then the 2 s wait holds it about 1 s more before the
         // load. isLoading hides the skip button for the switch.
