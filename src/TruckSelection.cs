@@ -655,7 +655,6 @@ public class TruckSelection : MonoBehaviour {
         // Each achievement is shown once; the box slides down into view and back after 4.5 s.
         if (MainMenuUI.UnlockedAchievements.Contains(achievementID)) return;
         MainMenuUI.UnlockedAchievements.Add(achievementID);
-        if (!achievementBox) achievementBox = GameObject.Find("achievement_box");
         achievementBox.GetComponent<TextMesh>().text = CommonFunctions.GetAchievementName(achievementID);
         iTween.MoveTo(achievementBox, iTween.Hash("y", 24f, "time", 0.5f, "easetype", iTween.EaseType.linear));
         StartCoroutine(HideAchievementNotification());
