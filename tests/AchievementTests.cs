@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 25: every milestone shows its notification with its name once.</summary>
+/// <summary>Every milestone shows its notification with its name once.</summary>
 public class AchievementTests : GameTest
 {
     float BoxY() { return Obj("achievement_box").transform.position.y; }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 27: the small behaviours.</summary>
+/// <summary>The small behaviours.</summary>
 public class BehaviourTests : GameTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 21 and 22: combat and game over.</summary>
+/// <summary>Combat and game over.</summary>
 public class CombatTests : GameTest
 {
     float Bar() { return Obj("GUI/top_center_lifebar/bar_green").transform.localScale.x; }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 23 and 24: pause, and the ammunition shop in the game.</summary>
+/// <summary>Pause, and the ammunition shop in the game.</summary>
 public class PauseShopTests : GameTest
 {
     [Fact]

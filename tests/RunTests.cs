@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 16-18: the start of a run, driving, and the road and world.</summary>
+/// <summary>The start of a run, driving, and the road and world.</summary>
 public class RunTests : GameTest
 {
     [Fact]

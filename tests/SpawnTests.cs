@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 19 and 20: spawns and pickups, with the powers' rules.</summary>
+/// <summary>Spawns and pickups, with the powers' rules.</summary>
 public class SpawnTests : GameTest
 {
     int Active(string name) { return Engine.SceneObjects.Count(o => o.name == name && o.activeInHierarchy); }
