@@ -319,9 +319,8 @@ public class carscript : MonoBehaviour
 
     private void Awake()
     {
-        // -1 is SleepTimeout.NeverSleep. Tilt steering gives no touch input, so the screen would
-        // otherwise dim during play.
-        Screen.sleepTimeout = -1;
+        // Tilt steering gives no touch input, so the screen would otherwise dim during play.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // Counts every fight started. The counter is bumped before the switch, so each milestone
         // fires exactly once, on the fight that reaches it.
         PlayerPrefs.SetInt("totalfights", PlayerPrefs.GetInt("totalfights") + 1);
@@ -354,12 +353,12 @@ public class carscript : MonoBehaviour
         this.mainCamera.enabled = false;
 
         carscript.runDistance = 0f;
-        this.goWheelFL = GameObject.Find("FL").gameObject;
-        this.goWheelFR = GameObject.Find("FR").gameObject;
-        this.goWheelRL = GameObject.Find("RL").gameObject;
-        this.goWheelRR = GameObject.Find("RR").gameObject;
-        this.goTruckBody = base.transform.Find("body").gameObject;
-        this.goStromPower = GameObject.Find("power1").gameObject;
+        this.goWheelFL = GameObject.Find("FL");
+        this.goWheelFR = GameObject.Find("FR");
+        this.goWheelRL = GameObject.Find("RL");
+        this.goWheelRR = GameObject.Find("RR");
+        this.goTruckBody = transform.Find("body").gameObject;
+        this.goStromPower = GameObject.Find("power1");
         // The storm visual stays hidden until a storm pickup activates it.
         this.goStromPower.SetActiveRecursively(false);
         this.camMain = GameObject.Find("Main Camera").GetComponent<Camera>();
@@ -385,48 +384,45 @@ public class carscript : MonoBehaviour
         this.playerExplosion.SetActiveRecursively(false);
         // The weapon names are looked up by keys built from the selected truck's index, for
         // example "playertruck_2weapon1" for truck 2.
-        object[] objArray1 = new object[] { "playertruck_", (int)TruckSelection.selectedTruck, "weapon1" };
-        this.weaponRight = CommonFunctions.getGameDictionaryData(string.Concat(objArray1));
-        object[] objArray2 = new object[] { "playertruck_", (int)TruckSelection.selectedTruck, "weapon2" };
-        this.weaponLeft = CommonFunctions.getGameDictionaryData(string.Concat(objArray2));
-        // The size matches sounds.length (14). Slots are filled by their enum position, not in
-        // file order.
-        this.arrSounds = new AudioSource[14];
+        this.weaponRight = CommonFunctions.getGameDictionaryData("playertruck_" + (int)TruckSelection.selectedTruck + "weapon1");
+        this.weaponLeft = CommonFunctions.getGameDictionaryData("playertruck_" + (int)TruckSelection.selectedTruck + "weapon2");
+        // Slots are filled by their sounds member, not in file order.
+        this.arrSounds = new AudioSource[(int)sounds.length];
         // Random.Range with ints excludes the upper bound, so this picks snd_bg1, snd_bg2 or
         // snd_bg3.
-        this.arrSounds[0] = GameObject.Find($"sounds/snd_bg{UnityEngine.Random.Range(1, 4)}").GetComponent<AudioSource>();
-        this.arrSounds[1] = GameObject.Find("sounds/snd_btnclick").GetComponent<AudioSource>();
-        this.arrSounds[3] = GameObject.Find("sounds/snd_collect_ammo").GetComponent<AudioSource>();
-        this.arrSounds[2] = GameObject.Find("sounds/snd_collect_coin").GetComponent<AudioSource>();
-        this.arrSounds[5] = GameObject.Find("sounds/snd_collect_jumbo").GetComponent<AudioSource>();
-        this.arrSounds[4] = GameObject.Find("sounds/snd_collect_nitro").GetComponent<AudioSource>();
-        this.arrSounds[13] = GameObject.Find("sounds/snd_military_alarm").GetComponent<AudioSource>();
-        this.arrSounds[6] = GameObject.Find("sounds/snd_military_CoverMe").GetComponent<AudioSource>();
-        this.arrSounds[7] = GameObject.Find("sounds/snd_military_DoOrLeft").GetComponent<AudioSource>();
-        this.arrSounds[8] = GameObject.Find("sounds/snd_military_GetDown").GetComponent<AudioSource>();
-        this.arrSounds[9] = GameObject.Find("sounds/snd_military_GoGoGo").GetComponent<AudioSource>();
-        this.arrSounds[12] = GameObject.Find("sounds/snd_military_letsfight").GetComponent<AudioSource>();
-        this.arrSounds[10] = GameObject.Find("sounds/snd_military_TargetAngage").GetComponent<AudioSource>();
-        this.arrSounds[11] = GameObject.Find("sounds/snd_military_TheyEverywhere").GetComponent<AudioSource>();
+        this.arrSounds[(int)sounds.bg] = GameObject.Find($"sounds/snd_bg{UnityEngine.Random.Range(1, 4)}").GetComponent<AudioSource>();
+        this.arrSounds[(int)sounds.buttonclick] = GameObject.Find("sounds/snd_btnclick").GetComponent<AudioSource>();
+        this.arrSounds[(int)sounds.ammocollect] = GameObject.Find("sounds/snd_collect_ammo").GetComponent<AudioSource>();
+        this.arrSounds[(int)sounds.coincollect] = GameObject.Find("sounds/snd_collect_coin").GetComponent<AudioSource>();
+        this.arrSounds[(int)sounds.jumbocollect] = GameObject.Find("sounds/snd_collect_jumbo").GetComponent<AudioSource>();
+        this.arrSounds[(int)sounds.nitro] = GameObject.Find("sounds/snd_collect_nitro").GetComponent<AudioSource>();
+        this.arrSounds[(int)sounds.military_alarm] = GameObject.Find("sounds/snd_military_alarm").GetComponent<AudioSource>();
+        this.arrSounds[(int)sounds.military_CoverMe] = GameObject.Find("sounds/snd_military_CoverMe").GetComponent<AudioSource>();
+        this.arrSounds[(int)sounds.military_DoOrLeft] = GameObject.Find("sounds/snd_military_DoOrLeft").GetComponent<AudioSource>();
+        this.arrSounds[(int)sounds.military_GetDown] = GameObject.Find("sounds/snd_military_GetDown").GetComponent<AudioSource>();
+        this.arrSounds[(int)sounds.military_GoGoGo] = GameObject.Find("sounds/snd_military_GoGoGo").GetComponent<AudioSource>();
+        this.arrSounds[(int)sounds.military_letsfight] = GameObject.Find("sounds/snd_military_letsfight").GetComponent<AudioSource>();
+        this.arrSounds[(int)sounds.military_TargetAngage] = GameObject.Find("sounds/snd_military_TargetAngage").GetComponent<AudioSource>();
+        this.arrSounds[(int)sounds.military_TheyEverywhere] = GameObject.Find("sounds/snd_military_TheyEverywhere").GetComponent<AudioSource>();
         // The background music starts one second late, after the intro explosion and alarm have
         // begun.
-        base.Invoke("StartBGMusic", 1f);
-        Screen.sleepTimeout = -1;
+        Invoke("StartBGMusic", 1f);
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         carscript.carInitialSpeed = 20f;
         carscript.carMaxSpeed = 80f;
         this.speedBooster = 2f;
         carscript.carPowerSpeed = 150f;
-        this.carTransform = base.gameObject.transform;
+        this.carTransform = gameObject.transform;
         // Half-width of the drivable road. Update clamps x to within ±6.5.
         this.roadBoundary = 6.5f;
         this.carTurnAngle = 40f;
         this.biasFraction = 0f;
-        this.carRenderers = base.gameObject.GetComponentsInChildren<Renderer>();
+        this.carRenderers = gameObject.GetComponentsInChildren<Renderer>();
         carscript.stromstatus = carscript.StromStatus.deactive;
         carscript.hollowstatus = carscript.HollowStatus.deactive;
         carscript.jumbostatus = carscript.JumboStatus.deactive;
 
-        this.lastPosition = base.transform.position;
+        this.lastPosition = transform.position;
         carscript.blnPause = false;
     }
 
@@ -439,10 +435,10 @@ public class carscript : MonoBehaviour
         GameObject startingScenarioCam = GameObject.Find("startingscenario_cam");
         yield return new WaitForSeconds(0.2f);
         GameObject.Find("startingscenario/BasicExplosion").SetActiveRecursively(true);
-        arrSounds[13].Play();
-        arrSounds[9].Play();
+        arrSounds[(int)sounds.military_alarm].Play();
+        arrSounds[(int)sounds.military_GoGoGo].Play();
         yield return new WaitForSeconds(1.2f);
-        arrSounds[11].Play();
+        arrSounds[(int)sounds.military_TheyEverywhere].Play();
         yield return new WaitForSeconds(1.8f);
         // The look-at script is turned off first, otherwise it would fight the iTween rotation.
         startingScenarioCam.GetComponent<ObjectLookAt>().enabled = false;
@@ -464,7 +460,7 @@ public class carscript : MonoBehaviour
 
     private void StartBGMusic()
     {
-        arrSounds[0].Play();
+        arrSounds[(int)sounds.bg].Play();
     }
 
     private void Update()
@@ -481,8 +477,8 @@ public class carscript : MonoBehaviour
             return;
         }
         // The distance moved this frame, as it is.
-        carscript.runDistance += Vector3.Distance(base.transform.position, this.lastPosition);
-        this.lastPosition  = base.transform.position;
+        carscript.runDistance += Vector3.Distance(transform.position, this.lastPosition);
+        this.lastPosition  = transform.position;
         // Tiny random y jitter gives a rumbling ride above walking pace.
         if (carInitialSpeed > 10f)
         {
@@ -542,15 +538,13 @@ public class carscript : MonoBehaviour
             // Flicker cycle: the renderer is off for the first 0.125 s of each 0.5 s period and on
             // for the remaining 0.375 s.
             this.flickerReset += Time.deltaTime;
-            Renderer[] hms = this.carRenderers;
-            for (int i = 0; i < (int)hms.Length; i++)
+            foreach (Renderer carRenderer in this.carRenderers)
             {
-                Renderer hm = hms[i];
                 // The muzzle flash is left alone so that its own show and hide logic is not
                 // overridden.
-                if (hm.name != "muzzle_flash")
+                if (carRenderer.name != "muzzle_flash")
                 {
-                    hm.enabled = ((float)Mathf.Floor(this.flickerReset % 0.5f - 0.125f) >= 0f ? true : false);
+                    carRenderer.enabled = Mathf.Floor(this.flickerReset % 0.5f - 0.125f) >= 0f;
                 }
             }
             this.BlinkingStartTime += Time.deltaTime;
@@ -641,13 +635,11 @@ public class carscript : MonoBehaviour
             this.fHollowPowerStartTimer = 0f;
             carscript.hollowstatus = carscript.HollowStatus.blinking;
             this.goTruckBody.GetComponent<Renderer>().material = this.matTempBody;
-            Renderer renderer = this.goWheelFL.GetComponent<Renderer>();
-            Material material = this.matTempTyre;
             // One tyre material is shared by all four wheels.
-            this.goWheelRR.GetComponent<Renderer>().material = material;
-            this.goWheelRL.GetComponent<Renderer>().material = material;
-            this.goWheelFR.GetComponent<Renderer>().material = material;
-            renderer.material = material;
+            this.goWheelRR.GetComponent<Renderer>().material = this.matTempTyre;
+            this.goWheelRL.GetComponent<Renderer>().material = this.matTempTyre;
+            this.goWheelFR.GetComponent<Renderer>().material = this.matTempTyre;
+            this.goWheelFL.GetComponent<Renderer>().material = this.matTempTyre;
             this.isBlinking = true;
         }
         switch (carscript.jumbostatus)
@@ -669,7 +661,7 @@ public class carscript : MonoBehaviour
         {
             this.isBlinking = true;
             this.fJumboPowerStartTimer = 0f;
-            iTween.ScaleTo(base.gameObject, iTween.Hash("x", 5, "y", 5, "z", 5, "time", 2f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.none));
+            iTween.ScaleTo(gameObject, iTween.Hash("x", 5, "y", 5, "z", 5, "time", 2f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.none));
             carscript.jumbostatus = carscript.JumboStatus.blinking;
         }
     }
@@ -680,13 +672,11 @@ public class carscript : MonoBehaviour
     /// </summary>
     private void StopBlinking()
     {
-        Renderer[] hms = this.carRenderers;
-        for (int i = 0; i < (int)hms.Length; i++)
+        foreach (Renderer carRenderer in this.carRenderers)
         {
-            Renderer hm = hms[i];
-            if (hm.name != "muzzle_flash")
+            if (carRenderer.name != "muzzle_flash")
             {
-                hm.enabled = true;
+                carRenderer.enabled = true;
             }
         }
     }
@@ -732,7 +722,7 @@ public class carscript : MonoBehaviour
 
     private void Start_Machinegun()
     {
-        base.SendMessage("Fire");
+        SendMessage("Fire");
     }
 
     private void Start_Machinegun_Seconday()
@@ -794,9 +784,9 @@ public class carscript : MonoBehaviour
     private IEnumerator punchScale()
     {
         float scaleSize = 6.5f;
-        iTween.PunchScale(base.gameObject, iTween.Hash("x", scaleSize, "y", scaleSize, "z", scaleSize, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.none));
+        iTween.PunchScale(gameObject, iTween.Hash("x", scaleSize, "y", scaleSize, "z", scaleSize, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.none));
         yield return new WaitForSeconds(0.3f);
-        iTween.ScaleTo(base.gameObject, iTween.Hash("x", scaleSize, "y", scaleSize, "z", scaleSize, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.none));
+        iTween.ScaleTo(gameObject, iTween.Hash("x", scaleSize, "y", scaleSize, "z", scaleSize, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.none));
     }
 
     private void OnCollisionEnter(Collision collision)
@@ -849,17 +839,17 @@ public class carscript : MonoBehaviour
             return;
         }
         carscript.cntPlayerLife -= damage;
-        this.objGamePlayUI.SendMessage("LifebarMinus", (object)damage);
+        this.objGamePlayUI.SendMessage("LifebarMinus", damage);
         if (carscript.cntPlayerLife <= 0)
         {
             // Distance is scaled by 0.0005399568 and stored as the longest fight. For example,
             // 10000 units gives about 5.4.
-            float fLevelTime = carscript.runDistance * 0.0005399568f;
-            if (PlayerPrefs.GetFloat("longestfight") < fLevelTime)
+            float fightMiles = carscript.runDistance * 0.0005399568f;
+            if (PlayerPrefs.GetFloat("longestfight") < fightMiles)
             {
-                PlayerPrefs.SetFloat("longestfight", fLevelTime);
+                PlayerPrefs.SetFloat("longestfight", fightMiles);
             }
-            base.StartCoroutine(DetonatePlayer());
+            StartCoroutine(DetonatePlayer());
             // The lifetime cash total is saved only on death. Cash from a run that ends any other
             // way is not saved here.
             PlayerPrefs.SetInt("achievement_cash", this.achievementCash);
@@ -871,13 +861,13 @@ public class carscript : MonoBehaviour
     private IEnumerator DetonatePlayer()
     {
         this.ChangeCameraShot();
-        this.arrSounds[0].Stop();
+        this.arrSounds[(int)sounds.bg].Stop();
         playerExplosion.transform.position = new Vector3(this.transform.position.x, 3f, this.transform.position.z);
         playerExplosion.SetActiveRecursively(true);
         yield return new WaitForSeconds(1.5f);
         playerExplosion.SetActiveRecursively(false);
         UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Effects/explosions/fireafterexplosion"), new Vector3(this.transform.position.x, 1.5f, this.transform.position.z), this.transform.rotation);
-        base.Invoke("StopCameraShot", 1f);
+        Invoke("StopCameraShot", 1f);
     }
 
     /// <summary>
@@ -909,17 +899,17 @@ public class carscript : MonoBehaviour
             return;
         }
         string name = collision.gameObject.name;
-        string componentInChildrenTag = collision.gameObject.tag;
+        string collisionTag = collision.gameObject.tag;
         switch (name)
         {
             case "weaponrange":
             {
-                // There is a 3 in 6 chance that a voice line plays. Range(6, 12) picks slots 6 to
-                // 11 and never reaches the alarm or "let's fight".
-                int num = UnityEngine.Random.Range(1, 7);
-                if (num == 1 || num == 3 || num == 5)
+                // There is a 3 in 6 chance that a voice line plays. The range picks CoverMe to
+                // TheyEverywhere and never reaches "let's fight" or the alarm.
+                int roll = UnityEngine.Random.Range(1, 7);
+                if (roll == 1 || roll == 3 || roll == 5)
                 {
-                    this.arrSounds[UnityEngine.Random.Range(6, 12)].Play();
+                    this.arrSounds[UnityEngine.Random.Range((int)sounds.military_CoverMe, (int)sounds.military_letsfight)].Play();
                 }
                 break;
             }
@@ -947,15 +937,15 @@ public class carscript : MonoBehaviour
         }
         // Tag checks happen after the name switch, so an object can match both a name case and a
         // tag.
-        if (componentInChildrenTag == "tagCash")
+        if (collisionTag == "tagCash")
         {
             collision.gameObject.SetActiveRecursively(false);
-            arrSounds[2].Play();
+            arrSounds[(int)sounds.coincollect].Play();
             this.addPoints();
         }
         else
         {
-            if (componentInChildrenTag == "tagPowers")
+            if (collisionTag == "tagPowers")
             {
                 switch (name)
                 {
@@ -969,7 +959,7 @@ public class carscript : MonoBehaviour
                                 return;
                             }
                             this.objLight.GetComponent<lightflicker>().enabled = true;
-                            arrSounds[4].Play();
+                            arrSounds[(int)sounds.nitro].Play();
                             this.achievementStorm++;
                             if (this.achievementStorm == 1)
                             {
@@ -984,7 +974,7 @@ public class carscript : MonoBehaviour
                             }
                             carscript.stromstatus = carscript.StromStatus.running;
                             this.goStromPower.SetActiveRecursively(true);
-                            this.goStormEffect = UnityEngine.Object.Instantiate(Resources.Load("prefabs/Effects/power/stormeffect"), new Vector3(base.transform.position.x, 0f, base.transform.position.z), UnityEngine.Quaternion.identity) as GameObject;
+                            this.goStormEffect = UnityEngine.Object.Instantiate(Resources.Load("prefabs/Effects/power/stormeffect"), new Vector3(transform.position.x, 0f, transform.position.z), UnityEngine.Quaternion.identity) as GameObject;
                             this.goStormEffect.name = "stormeffect";
                             carscript.carInitialSpeed = carscript.carPowerSpeed;
                             break;
@@ -995,7 +985,7 @@ public class carscript : MonoBehaviour
                             {
                                 return;
                             }
-                            arrSounds[5].Play();
+                            arrSounds[(int)sounds.jumbocollect].Play();
                             this.achievementHollow++;
                             if (this.achievementHollow == 1)
                             {
@@ -1018,12 +1008,10 @@ public class carscript : MonoBehaviour
                             this.matHollowbody.mainTexture = this.goTruckBody.GetComponent<Renderer>().material.mainTexture;
                             this.matHollowtyre.mainTexture = this.goWheelFL.GetComponent<Renderer>().material.mainTexture;
                             this.goTruckBody.GetComponent<Renderer>().material = this.matHollowbody;
-                            Renderer renderer = this.goWheelFL.GetComponent<Renderer>();
-                            Material material = this.matHollowtyre;
-                            this.goWheelRR.GetComponent<Renderer>().material = material;
-                            this.goWheelRL.GetComponent<Renderer>().material = material;
-                            this.goWheelFR.GetComponent<Renderer>().material = material;
-                            renderer.material = material;
+                            this.goWheelRR.GetComponent<Renderer>().material = this.matHollowtyre;
+                            this.goWheelRL.GetComponent<Renderer>().material = this.matHollowtyre;
+                            this.goWheelFR.GetComponent<Renderer>().material = this.matHollowtyre;
+                            this.goWheelFL.GetComponent<Renderer>().material = this.matHollowtyre;
                             break;
                         }
                     case "power_jumbo":
@@ -1044,19 +1032,19 @@ public class carscript : MonoBehaviour
                                     this.ShowAchievementNotification("smt.heavy");
                                 }
                             }
-                            arrSounds[5].Play();
+                            arrSounds[(int)sounds.jumbocollect].Play();
                             carscript.jumbostatus = carscript.JumboStatus.running;
-                            base.StartCoroutine(this.punchScale());
-                            UnityEngine.Object.Instantiate(Resources.Load("prefabs/Effects/power/jumbo"), new Vector3(base.transform.position.x, base.transform.position.y + 5f, base.transform.position.z), UnityEngine.Quaternion.identity);
+                            StartCoroutine(this.punchScale());
+                            UnityEngine.Object.Instantiate(Resources.Load("prefabs/Effects/power/jumbo"), new Vector3(transform.position.x, transform.position.y + 5f, transform.position.z), UnityEngine.Quaternion.identity);
                             break;
                         }
                 }
             }
             else
             {
-                if (componentInChildrenTag == "tagAmmos")
+                if (collisionTag == "tagAmmos")
                 {
-                    arrSounds[3].Play();
+                    arrSounds[(int)sounds.ammocollect].Play();
                     collision.gameObject.SetActiveRecursively(false);
                     switch (name)
                     {
@@ -1066,30 +1054,30 @@ public class carscript : MonoBehaviour
                         case "ammo_bullet_TG(Clone)":
                         case "ammo_bullet_SG(Clone)":
                             {
-                                this.listOfWeapons[0].SendMessage("AddBullets", (object)10);
+                                this.listOfWeapons[0].SendMessage("AddBullets", 10);
                                 this.objGamePlayUI.SendMessage("BulletCounterRight");
-                                UnityEngine.Object.Instantiate(Resources.Load("prefabs/Effects/power/cylinder15"), new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z), UnityEngine.Quaternion.identity);
+                                UnityEngine.Object.Instantiate(Resources.Load("prefabs/Effects/power/cylinder15"), new Vector3(transform.position.x, transform.position.y, transform.position.z), UnityEngine.Quaternion.identity);
                                 break;
                             }
                         case "ammo_grenade(Clone)":
                             {
-                                this.listOfWeapons[1].SendMessage("AddBullets", (object)10);
+                                this.listOfWeapons[1].SendMessage("AddBullets", 10);
                                 this.objGamePlayUI.SendMessage("BulletCounterLeft");
-                                UnityEngine.Object.Instantiate(Resources.Load("prefabs/Effects/power/cylinder15"), new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z), UnityEngine.Quaternion.identity);
+                                UnityEngine.Object.Instantiate(Resources.Load("prefabs/Effects/power/cylinder15"), new Vector3(transform.position.x, transform.position.y, transform.position.z), UnityEngine.Quaternion.identity);
                                 break;
                             }
                         case "ammo_missile(Clone)":
                             {
-                                this.listOfWeapons[1].SendMessage("AddBullets", (object)10);
+                                this.listOfWeapons[1].SendMessage("AddBullets", 10);
                                 this.objGamePlayUI.SendMessage("BulletCounterLeft");
-                                UnityEngine.Object.Instantiate(Resources.Load("prefabs/Effects/power/cylinder15"), new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z), UnityEngine.Quaternion.identity);
+                                UnityEngine.Object.Instantiate(Resources.Load("prefabs/Effects/power/cylinder15"), new Vector3(transform.position.x, transform.position.y, transform.position.z), UnityEngine.Quaternion.identity);
                                 break;
                             }
                         case "ammo_rocket(Clone)":
                             {
-                                this.listOfWeapons[1].SendMessage("AddBullets", (object)10);
+                                this.listOfWeapons[1].SendMessage("AddBullets", 10);
                                 this.objGamePlayUI.SendMessage("BulletCounterLeft");
-                                UnityEngine.Object.Instantiate(Resources.Load("prefabs/Effects/power/cylinder15"), new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z), UnityEngine.Quaternion.identity);
+                                UnityEngine.Object.Instantiate(Resources.Load("prefabs/Effects/power/cylinder15"), new Vector3(transform.position.x, transform.position.y, transform.position.z), UnityEngine.Quaternion.identity);
                                 break;
                             }
                     }

@@ -24,7 +24,7 @@ public class story_1 : MonoBehaviour {
     void Start() {
         Screen.autorotateToPortrait = false;
         Screen.autorotateToPortraitUpsideDown = false;
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // First launch has no key, so it is written before playing. If the key is 1 the scene
         // jumps straight to MainMenu; if it is 0 the story plays once and the key becomes 1.
         if (!PlayerPrefs.HasKey("StoryPlayed")) {

@@ -95,6 +95,11 @@ namespace UnityEngine
         public static int sleepTimeout = -2;
     }
 
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
+
     public class GUIStyle
     {
         public static implicit operator GUIStyle(string name) { return new GUIStyle(); }
