@@ -216,7 +216,7 @@ public class MainMenuUI : MonoBehaviour
 
     public static string achievementIDs;
     GameObject achievementBox;
-    public static System.Collections.ArrayList UnlockedAchievements = new System.Collections.ArrayList();
+    public static ArrayList UnlockedAchievements = new ArrayList();
 
     bool isProductConsumed;
 
@@ -353,19 +353,19 @@ public class MainMenuUI : MonoBehaviour
 
     public void isNewDay()
     {
-        int newNian = System.DateTime.Now.Year;
-        int newYue = System.DateTime.Now.Month;
-        int newRi = System.DateTime.Now.Day;
-        int newShi = System.DateTime.Now.Hour;
-        int newFen = System.DateTime.Now.Minute;
-        int newMiao = System.DateTime.Now.Second;
+        int newYear = System.DateTime.Now.Year;
+        int newMonth = System.DateTime.Now.Month;
+        int newDay = System.DateTime.Now.Day;
+        int newHour = System.DateTime.Now.Hour;
+        int newMinute = System.DateTime.Now.Minute;
+        int newSecond = System.DateTime.Now.Second;
         // A change of date or of hour is taken as the cooldown having run out, so the cooldown is
         // cleared without any subtraction.
-        if(m_Year != newNian || m_Month != newYue || m_Day != newRi)
+        if(m_Year != newYear || m_Month != newMonth || m_Day != newDay)
         {
             reset();
         }
-        else if(m_Hour != newShi)
+        else if(m_Hour != newHour)
         {
             reset();
         }
@@ -373,7 +373,7 @@ public class MainMenuUI : MonoBehaviour
         {
             // Same hour: the elapsed seconds come from minute and second alone. Example: saved
             // 10:05:20 and now 10:07:00 gives t = 420 - 320 = 100.
-            int t = (newFen*60 + newMiao) - (m_Minute*60 + m_Second);
+            int t = (newMinute*60 + newSecond) - (m_Minute*60 + m_Second);
             if(t >= adTime)
             {
                 reset();
@@ -472,8 +472,7 @@ public class MainMenuUI : MonoBehaviour
         #endregion
 
         #region Play Background Sound
-        // The array is sized by the three sound slots before sounds.length.
-        arrSounds = new AudioSource[3];
+        arrSounds = new AudioSource[(int)sounds.length];
         arrSounds[(int)sounds.bg] = GameObject.Find("bgmusic").GetComponent<AudioSource>();
         arrSounds[(int)sounds.buttonclick] = GameObject.Find("sounds/buttonclick").GetComponent<AudioSource>();
         arrSounds[(int)sounds.swipe] = GameObject.Find("sounds/swipe").GetComponent<AudioSource>();
@@ -546,7 +545,7 @@ public class MainMenuUI : MonoBehaviour
             PlayerPrefs.SetInt("GameSound", 1);
         }
 
-        blnSound = (PlayerPrefs.GetInt("GameSound") == 1) ? true : false;
+        blnSound = PlayerPrefs.GetInt("GameSound") == 1;
 
         if (blnSound)
         {
@@ -813,7 +812,7 @@ public class MainMenuUI : MonoBehaviour
         InAppPurchase = Purchase.process;
     }
 
-    private void OpenTruckPopup(int turckUnlockedValue, string truckName, int truckNo)
+    private void OpenTruckPopup(int truckUnlockedValue, string truckName, int truckNo)
     {
         // Trucks already marked "no" (unlocked) open no popup.
         if (getPlayerTruckData[truckNo, 2] == "no") { return; }
@@ -833,7 +832,7 @@ public class MainMenuUI : MonoBehaviour
 
         purchaseTruckNo = truckNo;
 
-        purchaseTruckUnlockedValue = turckUnlockedValue;
+        purchaseTruckUnlockedValue = truckUnlockedValue;
 
 
         goPopupbg.GetComponent<Renderer>().enabled = true;
@@ -842,7 +841,7 @@ public class MainMenuUI : MonoBehaviour
 
         // With too little cash, Cancel is hidden and Ok is centred, so the popup can only be
         // dismissed. doneOk then skips the deduction.
-        if (InitialCashValue >= turckUnlockedValue)
+        if (InitialCashValue >= truckUnlockedValue)
         {
             isEnoughCash = true;
         }
@@ -1645,27 +1644,26 @@ public class MainMenuUI : MonoBehaviour
                 SetScrollingBounds(trStoreUI, ref vStoreUI_Top, ref vStoreUI_Btm, 4.5f, 1.5f);
                 camStore.enabled = true;
                 int counter = 0;
-                int counter1 = 0;
 
                 // Six boxes of two trucks fill slots 0 to 11. counter names the scene objects and
-                // counter1 indexes getPlayerTruckData; they always stay equal.
+                // indexes getPlayerTruckData.
                 for (int boxCount = 0; boxCount < 6; boxCount++)
                 {
                     for (int p = 0; p < 2; p++)
                     {
                         // The label keeps its text before ':' and takes the ammo count after it.
-                        string[] solStr = GameObject.Find("Store/3_Trucks/box_" + boxCount + "/Truck_" + counter + "/lbl_ammos1").GetComponent<TextMesh>().text.Split(new char[]{ ':' });
-                        solStr[1] = string.Empty;
-                        GameObject.Find("Store/3_Trucks/box_" + boxCount + "/Truck_" + counter + "/lbl_ammos1").GetComponent<TextMesh>().text = solStr[0] + ": " + getPlayerTruckData[counter1, 5];
-                        if (getPlayerTruckData[counter1, 4] != "null" && getPlayerTruckData[counter1, 6] != "null")
+                        string[] ammos1Parts = GameObject.Find("Store/3_Trucks/box_" + boxCount + "/Truck_" + counter + "/lbl_ammos1").GetComponent<TextMesh>().text.Split(new char[]{ ':' });
+                        ammos1Parts[1] = string.Empty;
+                        GameObject.Find("Store/3_Trucks/box_" + boxCount + "/Truck_" + counter + "/lbl_ammos1").GetComponent<TextMesh>().text = ammos1Parts[0] + ": " + getPlayerTruckData[counter, 5];
+                        if (getPlayerTruckData[counter, 4] != "null" && getPlayerTruckData[counter, 6] != "null")
                         {
-                            string[] filStr = GameObject.Find("Store/3_Trucks/box_" + boxCount + "/Truck_" + counter + "/lbl_ammos2").GetComponent<TextMesh>().text.Split(new char[]{ ':' });
-                            GameObject.Find("Store/3_Trucks/box_" + boxCount + "/Truck_" + counter + "/lbl_ammos2").GetComponent<TextMesh>().text = filStr[0] + ": " + getPlayerTruckData[counter1, 6];
+                            string[] ammos2Parts = GameObject.Find("Store/3_Trucks/box_" + boxCount + "/Truck_" + counter + "/lbl_ammos2").GetComponent<TextMesh>().text.Split(new char[]{ ':' });
+                            GameObject.Find("Store/3_Trucks/box_" + boxCount + "/Truck_" + counter + "/lbl_ammos2").GetComponent<TextMesh>().text = ammos2Parts[0] + ": " + getPlayerTruckData[counter, 6];
                         }
 
                         // Unlocked trucks hide the price, cash icon and collider, so they can't be
                         // tapped.
-                        if (getPlayerTruckData[counter1, 2] == "no")
+                        if (getPlayerTruckData[counter, 2] == "no")
                         {
                             TextMesh tm = GameObject.Find("Store/3_Trucks/box_" + boxCount + "/Truck_" + counter + "/btn_truck" + counter + "/lbl_price").GetComponent<TextMesh>();
                             tm.transform.parent.GetComponent<Renderer>().enabled = false;
@@ -1678,10 +1676,9 @@ public class MainMenuUI : MonoBehaviour
                         }
                         else
                         {
-                            GameObject.Find("Store/3_Trucks/box_" + boxCount + "/Truck_" + counter + "/btn_truck" + counter + "/lbl_price").GetComponent<TextMesh>().text = getPlayerTruckData[counter1, 7];
+                            GameObject.Find("Store/3_Trucks/box_" + boxCount + "/Truck_" + counter + "/btn_truck" + counter + "/lbl_price").GetComponent<TextMesh>().text = getPlayerTruckData[counter, 7];
                         }
                         counter = counter + 1;
-                        counter1 = counter1 + 1;
 
                     }
                 }
@@ -1923,7 +1920,7 @@ public class MainMenuUI : MonoBehaviour
     /// </summary>
     void SetScrollingBounds(Transform[] tHelp, ref Vector3 top, ref Vector3 bottom, float offsetTop, float offsetBottom)
     {
-        Vector3 v = Vector3.zero; ;
+        Vector3 v = Vector3.zero;
         Rect r = GS.getBoundingRect(tHelp[0], camStore);
         r.yMax = GS.getBoundingRect(tHelp[tHelp.Length - 1], camStore).yMax;
 

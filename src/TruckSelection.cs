@@ -83,7 +83,7 @@ public class TruckSelection : MonoBehaviour {
 		/// Position of the shown truck within the level's three, from 1 to 3; Next and Prev stop at
 		/// its bounds.
 		/// </summary>
-		private int tempCnt = 1;
+		private int truckInLevel = 1;
 
 		string strWeapon1;
 		string strWeapon2;
@@ -210,8 +210,8 @@ public class TruckSelection : MonoBehaviour {
             iTween.MoveTo(goStartMessagePopup, iTween.Hash("y", 13f, "time", 1.0f, "islocal", true, "easetype", iTween.EaseType.spring));
         }
 
-        trbtnOk = goInAppPopup.transform.Find("btnOk").transform;
-        trbtnCancel = goInAppPopup.transform.Find("btnCancel").transform;
+        trbtnOk = goInAppPopup.transform.Find("btnOk");
+        trbtnCancel = goInAppPopup.transform.Find("btnCancel");
     }
 #endregion
 
@@ -488,18 +488,18 @@ public class TruckSelection : MonoBehaviour {
       	switch(name)
 		{
             case "btnNext" :
-                // tempCnt 3 is the last truck of the level; Next does nothing there.
-                if (tempCnt == 3) return;
+                // truckInLevel 3 is the last truck of the level; Next does nothing there.
+                if (truckInLevel == 3) return;
                 arrSounds[(int)sounds.buttonclick].Play();
                 source.TouchCollider.GetComponent<Renderer>().material = matGlowOff;
-                if (tempCnt >= 0 && tempCnt < 3)
+                if (truckInLevel >= 0 && truckInLevel < 3)
                 {
                     // Parks the old truck back at drop height y = 35 so it can fall again when
                     // shown next.
                     trTrucks[cntTruck].position = new Vector3(0, 35, 70);
                     trTrucks[cntTruck].gameObject.SetActive(false);
                     cntTruck++;
-                    tempCnt++;
+                    truckInLevel++;
                     trTrucks[cntTruck].gameObject.SetActive(true);
 
                     iTween.MoveTo(trTrucks[cntTruck].gameObject,
@@ -508,7 +508,7 @@ public class TruckSelection : MonoBehaviour {
                     trPreviousbtn.GetChild(0).GetComponent<Renderer>().material = matGlowOff;
 
                     // At the last truck Next is dimmed and Prev was restored above.
-                    if (tempCnt == 3)
+                    if (truckInLevel == 3)
                     {
                         trNextbtn.GetComponent<Renderer>().material.SetColor("_TintColor", disableColor);
                         trNextbtn.GetChild(0).GetComponent<Renderer>().material = matGlowOn;
@@ -516,23 +516,23 @@ public class TruckSelection : MonoBehaviour {
                 }
                 break;
             case "btnPrev" :
-                if (tempCnt == 1) return;
+                if (truckInLevel == 1) return;
                 arrSounds[(int)sounds.buttonclick].Play();
                 source.TouchCollider.GetComponent<Renderer>().material = matGlowOff;
                 trNextbtn.GetComponent<Renderer>().material.SetColor("_TintColor", normalColor);
-                if (tempCnt > 1)
+                if (truckInLevel > 1)
                 {
                     trTrucks[cntTruck].position = new Vector3(0, 35, 70);
                     trTrucks[cntTruck].gameObject.SetActive(false);
                     cntTruck--;
-                    tempCnt--;
+                    truckInLevel--;
                     trTrucks[cntTruck].gameObject.SetActive(true);
                     iTween.MoveTo(trTrucks[cntTruck].gameObject,
                                iTween.Hash("y", -18, "time", 0.25f, "easetype", iTween.EaseType.linear, "oncomplete", "done", "oncompletetarget", gameObject));
                     trNextbtn.GetComponent<Renderer>().material.SetColor("_TintColor", normalColor);
                     trNextbtn.GetChild(0).GetComponent<Renderer>().material = matGlowOff;
 
-                    if (tempCnt == 1)
+                    if (truckInLevel == 1)
                     {
                         trPreviousbtn.GetComponent<Renderer>().material.SetColor("_TintColor", disableColor);
                         trPreviousbtn.GetChild(0).GetComponent<Renderer>().material = matGlowOn;
@@ -623,18 +623,18 @@ public class TruckSelection : MonoBehaviour {
 	/// </summary>
 	void setPlayerTruckData()
 	{
-		playerTruckData[0] = CommonFunctions.getGameDictionaryData("playertruck_" + (int)cntTruck + "name");
-		playerTruckData[1] = CommonFunctions.getGameDictionaryData("playertruck_" + (int)cntTruck + "resistance");
+		playerTruckData[0] = CommonFunctions.getGameDictionaryData("playertruck_" + cntTruck + "name");
+		playerTruckData[1] = CommonFunctions.getGameDictionaryData("playertruck_" + cntTruck + "resistance");
 		
-		if(PlayerPrefs.HasKey("playertruck_" + (int)cntTruck + "locked"))
-			playerTruckData[2] = PlayerPrefs.GetString("playertruck_" + (int)cntTruck + "locked");
+		if(PlayerPrefs.HasKey("playertruck_" + cntTruck + "locked"))
+			playerTruckData[2] = PlayerPrefs.GetString("playertruck_" + cntTruck + "locked");
 		else
-			playerTruckData[2] = CommonFunctions.getGameDictionaryData("playertruck_" + (int)cntTruck + "locked");
-		playerTruckData[3] = CommonFunctions.getGameDictionaryData("playertruck_" + (int)cntTruck + "weapon1");
-		playerTruckData[4] = CommonFunctions.getGameDictionaryData("playertruck_" + (int)cntTruck + "weapon2");
-		playerTruckData[5] = CommonFunctions.getGameDictionaryData("playertruck_" + (int)cntTruck + "ammos1");
-		playerTruckData[6] = CommonFunctions.getGameDictionaryData("playertruck_" + (int)cntTruck + "ammos2");
-		playerTruckData[7] = CommonFunctions.getGameDictionaryData("playertruck_" + (int)cntTruck + "unlockvalue");
+			playerTruckData[2] = CommonFunctions.getGameDictionaryData("playertruck_" + cntTruck + "locked");
+		playerTruckData[3] = CommonFunctions.getGameDictionaryData("playertruck_" + cntTruck + "weapon1");
+		playerTruckData[4] = CommonFunctions.getGameDictionaryData("playertruck_" + cntTruck + "weapon2");
+		playerTruckData[5] = CommonFunctions.getGameDictionaryData("playertruck_" + cntTruck + "ammos1");
+		playerTruckData[6] = CommonFunctions.getGameDictionaryData("playertruck_" + cntTruck + "ammos2");
+		playerTruckData[7] = CommonFunctions.getGameDictionaryData("playertruck_" + cntTruck + "unlockvalue");
 	}
 
     /// <summary>
