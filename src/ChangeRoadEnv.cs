@@ -9,7 +9,7 @@ public class ChangeRoadEnv : MonoBehaviour
     /// <summary>
     /// Set to 0 once the truck leaves the bridge trigger.
     /// </summary>
-    public static int statucChangeEnv = 1;
+    public static int statusChangeEnv = 1;
     public Material matSkyLevel1;
     public Material matSkyLevel2;
     public Material matSkyLevel3;
@@ -72,7 +72,6 @@ public class ChangeRoadEnv : MonoBehaviour
     void OnTriggerEnter(Collider collision)
     {
         Transform collidedTransform = collision.gameObject.transform;
-        string collidedTag = collision.gameObject.tag;
         if (collidedTransform.name == "playertruck" && this.gameObject.tag == "tagBridgeStart")
         {
             // The runtime material name carries a suffix after a space, so only the first word is
@@ -152,7 +151,7 @@ public class ChangeRoadEnv : MonoBehaviour
             water.GetComponent<ParticleEmitter>().emit = false;
             strGround = goGround.GetComponent<Renderer>().material.name.Split(' ');
 
-            statucChangeEnv = 0;
+            statusChangeEnv = 0;
             this.gameObject.GetComponent<Collider>().enabled = false;
         }
     }

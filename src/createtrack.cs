@@ -39,7 +39,7 @@ public class createtrack : MonoBehaviour {
 	private float roadBoundary;
 	private float trackYPos;
 	
-	public static int cntRaodPatch;
+	public static int cntRoadPatch;
 	public static int cntEnvObjects;
 	public static int totalTrafficVehicles;
 	
@@ -187,7 +187,7 @@ public class createtrack : MonoBehaviour {
 		Weapon_Secondary = GameObject.Find("playertruck/Weapon_Secondary");
 		
 		// Statics survive a scene reload, so these counters are cleared on each run.
-		cntRaodPatch  = 0;
+		cntRoadPatch  = 0;
 		cntEnvObjects = 0;
 		totalTrafficVehicles = 0;
 		 
@@ -340,7 +340,7 @@ public class createtrack : MonoBehaviour {
 		// the recycling check.
 		if(trackCount < trackPatch.Length) {
 
-			strData = "change dist: " + cntDist  + "\n RunDist: " + carscript.runDistance + "\n cntChagneEnv: " + ChangeRoadEnv.statucChangeEnv;
+			strData = "change dist: " + cntDist  + "\n RunDist: " + carscript.runDistance + "\n cntChagneEnv: " + ChangeRoadEnv.statusChangeEnv;
 			
 			// Fires once per 5000 units of runDistance. For example, past 5000 cntDist moves to
 			// 10000 and the switch is flagged.
@@ -407,7 +407,7 @@ public class createtrack : MonoBehaviour {
 						
 					}
 
-					ChangeRoadEnv.statucChangeEnv = 1;
+					ChangeRoadEnv.statusChangeEnv = 1;
 				}
 			
 			
@@ -453,7 +453,7 @@ public class createtrack : MonoBehaviour {
 			return;
 		} 
 		
-		GameObject goEnemy = enemiesPool.SpawnRandom(
+		enemiesPool.SpawnRandom(
 					new Vector3(0,
 					0, 
 					Camera.main.transform.position.z - AddObstaclesDist), Quaternion.identity);
@@ -525,7 +525,7 @@ public class createtrack : MonoBehaviour {
 		
 		
 		// Cash lands at a random x within ±6.5 of the centre, 510 units ahead.
-		GameObject goCash = cashPool.Spawn(new Vector3(UnityEngine.Random.Range(-roadBoundary, roadBoundary), 0, Camera.main.transform.position.z - AddPointsCollectDist), Quaternion.identity, true);
+		cashPool.Spawn(new Vector3(UnityEngine.Random.Range(-roadBoundary, roadBoundary), 0, Camera.main.transform.position.z - AddPointsCollectDist), Quaternion.identity, true);
 		
 	}
 	
@@ -543,7 +543,7 @@ public class createtrack : MonoBehaviour {
 			
 		} else {
 			
-			GameObject goObst = obstPool.SpawnRandom(new Vector3(0,
+			obstPool.SpawnRandom(new Vector3(0,
 					0, 
 					Camera.main.transform.position.z - AddObstaclesDist), Quaternion.identity);
 

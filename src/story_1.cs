@@ -47,10 +47,10 @@ public class story_1 : MonoBehaviour {
         muzzleFlash.enabled = false;
         // Paths are looked up by scene name; renaming any of these objects makes the lookup return
         // null and the cutscene fails.
-        goTextMeshTruck = GameObject.Find("1_playertruck/text_MT").gameObject;
+        goTextMeshTruck = GameObject.Find("1_playertruck/text_MT");
         camTruck = GameObject.Find("1_playertruck/cam_truck").GetComponent<Camera>();
         camSoldier = GameObject.Find("cam_soldier").GetComponent<Camera>();
-        goTextMeshSoldier = GameObject.Find("text_soldier").gameObject;
+        goTextMeshSoldier = GameObject.Find("text_soldier");
         goTruck = GameObject.Find("1_playertruck");
         goSoldier = GameObject.Find("1_soldier");
     }
@@ -71,8 +71,8 @@ public class story_1 : MonoBehaviour {
     /// the truck camera to face the other way before the dialogue.
     /// </summary>
     void done() {
-        iTween.RotateTo(GameObject.Find("1_playertruck/cam_truck").gameObject, iTween.Hash("y", 180, "islocal", true, "time", 1.5f, "easetype", iTween.EaseType.linear));
-        iTween.MoveTo(GameObject.Find("1_playertruck/cam_truck").gameObject, iTween.Hash("x", 0f, "z", 2.0f, "islocal", true, "time", 1.5f, "easetype", iTween.EaseType.linear));
+        iTween.RotateTo(GameObject.Find("1_playertruck/cam_truck"), iTween.Hash("y", 180, "islocal", true, "time", 1.5f, "easetype", iTween.EaseType.linear));
+        iTween.MoveTo(GameObject.Find("1_playertruck/cam_truck"), iTween.Hash("x", 0f, "z", 2.0f, "islocal", true, "time", 1.5f, "easetype", iTween.EaseType.linear));
         // Enabling story_0 on the truck starts its own behaviour alongside this cutscene.
         goTruck.GetComponent<story_0>().enabled = true;
         StartCoroutine(MonsterTruck());
@@ -170,7 +170,7 @@ public class story_1 : MonoBehaviour {
         iTween.MoveTo(goTextMeshTruck, iTween.Hash("x", 1, "time", 0.0f, "islocal", true, "easetype", iTween.EaseType.linear));
         yield return new WaitForSeconds(2.5f);
         iTween.MoveTo(goTextMeshTruck, iTween.Hash("x", 15, "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.linear));
-        iTween.MoveTo(GameObject.Find("1_playertruck/turretgun").gameObject, iTween.Hash("y", 0.2f, "islocal", true, "time", 1.0f, "easetype", iTween.EaseType.linear));
+        iTween.MoveTo(GameObject.Find("1_playertruck/turretgun"), iTween.Hash("y", 0.2f, "islocal", true, "time", 1.0f, "easetype", iTween.EaseType.linear));
         // Flash toggles every 0.1 s, so it is on for 0.1 s, off for 0.1 s, from the moment the
         // shooting starts.
         InvokeRepeating("MuzzleFlash", 0f, 0.1f);
@@ -181,7 +181,7 @@ public class story_1 : MonoBehaviour {
         story_0.blnStop = false;
         // A 15 s move, longer than the rest of this coroutine (about 3.5 s), so the scene change
         // cuts it off before it completes.
-        iTween.MoveTo(GameObject.Find("1_playertruck").gameObject, iTween.Hash("z", 1.0f, "time", 15f, "easetype", iTween.EaseType.linear, "oncomplete", "done", "oncompletetarget", gameObject));
+        iTween.MoveTo(GameObject.Find("1_playertruck"), iTween.Hash("z", 1.0f, "time", 15f, "easetype", iTween.EaseType.linear, "oncomplete", "done", "oncompletetarget", gameObject));
         yield return new WaitForSeconds(0.5f);
         // Uses the camera's local position as a world position, 2 units lower on z; three blasts
         // go off 0.5 s apart.
